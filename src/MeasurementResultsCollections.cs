@@ -19,7 +19,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Acp.Internal
         /// Each result checks this tag, so offset results follow the ACP measurement enabled state
         /// instead of holding a state of their own.
         /// </summary>
-        private static readonly string MeasurementEnabledTag = AttributeTag.ACPMeasurementEnabled.ToString();
+        private static readonly string MeasurementEnabledTag = AttributeTag.MeasurementEnabled.ToString();
 
         /// <summary>
         /// Builds the one repeating collection of per-offset results: a count attribute, an index

@@ -21,12 +21,12 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Acp.Internal
         /// </summary>
         private const string OffsetSpecifier = "ACPOffset";
 
-        private static readonly string MeasurementTraceEnabledTag = AttributeTag.AcpTraceEnabled.ToString();
-        private static readonly string MeasurementEnabledTag = AttributeTag.ACPMeasurementEnabled.ToString();
+        private static readonly string MeasurementTraceEnabledTag = AttributeTag.AllTracesEnabled.ToString();
+        private static readonly string MeasurementEnabledTag = AttributeTag.MeasurementEnabled.ToString();
         /// <summary>
         /// The trace builder reads this attribute to learn how many offset selectors it must make.
         /// </summary>
-        private static readonly string NumberOfOffsetsTag = AttributeTag.AcpNumberOfOffsets.ToString();
+        private static readonly string NumberOfOffsetsTag = AttributeTag.NumberOfOffsets.ToString();
         private static readonly string TraceLabel = Strings.TraceLabel;
         /// <summary>
         /// Shared by both trace attributes, so the spectrum and the absolute powers are fetched for

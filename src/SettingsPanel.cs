@@ -26,12 +26,12 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Acp.Internal
         private static readonly AttributeTag[][] Tier1Tags =
         {
             new AttributeTag[] { AttributeTag.AcpEnabledMeasurements },
-            new AttributeTag[] { AttributeTag.ACPMeasurementEnabled },
+            new AttributeTag[] { AttributeTag.MeasurementEnabled },
             new AttributeTag[] { AttributeTag.AcpCarrierFilterSmearingMode },
             new AttributeTag[] { AttributeTag.AcpChannelBandwidth },
             new AttributeTag[] { AttributeTag.AcpNeighborCarrierSpacing },
             new AttributeTag[] { AttributeTag.AcpSpectrumFrequencySpan },
-            new AttributeTag[] { AttributeTag.AcpSweepTimeInterval },
+            new AttributeTag[] { AttributeTag.SweepTime },
             new AttributeTag[] { AttributeTag.ReferenceLevel },
         };
 
@@ -46,7 +46,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Acp.Internal
         private static readonly List<(string, string)> Tier2RBWTagsWithAutoSwitch =
            new List<(string, string)>
            {
-               (AttributeTag.AcpSpectrumRbw.ToString(), AttributeTag.AcpSpectrumRbwAutoEnabled.ToString()),
+               (AttributeTag.Rbw.ToString(), AttributeTag.RbwAuto.ToString()),
 
            };
 
@@ -57,21 +57,21 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Acp.Internal
         private static readonly List<(string, string)> SweepTimeTagsWithAutoSwitch =
             new List<(string, string)>
             {
-                (AttributeTag.AcpSweepTimeInterval.ToString(), AttributeTag.AcpSweepTimeAutoEnabled.ToString()),
+                (AttributeTag.SweepTime.ToString(), AttributeTag.SweepTimeAuto.ToString()),
 
             };
 
         private static readonly AttributeTag[] Tier2AveragingAttributeTags =
         {
-            AttributeTag.AcpAveragingEnabled,
-            AttributeTag.AcpAveragingCount,
-            AttributeTag.AcpAveragingType,
+            AttributeTag.AveragingEnabled,
+            AttributeTag.AveragingCount,
+            AttributeTag.AveragingType,
         };
 
         private static readonly AttributeTag[] Tier2FFTAttributeTags =
         {
             AttributeTag.AcpWindow,
-            AttributeTag.AcpRbwFilterType,
+            AttributeTag.RbwFilterType,
         };
 
         private static readonly AttributeTag[] Tier2AdvancedTags =
@@ -135,7 +135,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Acp.Internal
                 rbwAttributes.AddRange(tierTwoSettingsPanelBuilder.CreateAutoCompositeViewModelAttributes(attributeDictionary, Tier2RBWTagsWithAutoSwitch));
                 // Minimum RBW is a plain control that sits in the RBW group just below the RBW
                 // auto composite.
-                rbwAttributes.AddRange(tierTwoSettingsPanelBuilder.CreateViewModelAttributesFromTags(EnumerableHelper.ToEnumerable(AttributeTag.AcpMinimumResolutionBandwidth.ToString()), attributeDictionary)); // min rbw
+                rbwAttributes.AddRange(tierTwoSettingsPanelBuilder.CreateViewModelAttributesFromTags(EnumerableHelper.ToEnumerable(AttributeTag.AcpSpectrumMinimumRbwHz.ToString()), attributeDictionary)); // min rbw
                 columnViewModelAttributes.AddRange(tierTwoSettingsPanelBuilder.CreateGroupWithAttributes(RBWGroup, rbwAttributes));
 
                 var sweepTimeAttributes = tierTwoSettingsPanelBuilder.CreateAutoCompositeViewModelAttributes(attributeDictionary, SweepTimeTagsWithAutoSwitch);
