@@ -26,6 +26,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Acp.Example
             var modeAttributes = ModeAttributes.CreateModeAttributes().ToList();
             var settings = Measurement.CreateMeasurementAttributes().ToList();
             var results = Measurement.CreateMeasurementResults().ToList();
+            var collections = Measurement.CreateResultsCollections().ToList();
             var attributes = modeAttributes.Concat(settings).Concat(results).ToDictionary(attribute => attribute.Tag);
 
             foreach (string setting in args.Skip(1))
@@ -44,10 +45,10 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Acp.Example
 
             var builder = new SettingsPanelBuilder();
             var panel = Measurement.CreateSettingsPanel();
-            var collections = new Dictionary<string, IRepeatedAttributesCollection>();
+            var collectionDictionary = new Dictionary<string, IRepeatedAttributesCollection>();
             Console.WriteLine("Tier 1:");
-            PrintEntries(panel.CreateTier1ViewModelAttributes(builder, attributes, collections), attributes, "  ");
-            foreach (var item in panel.CreateTierTwoListItems(builder, attributes, collections))
+            PrintEntries(panel.CreateTier1ViewModelAttributes(builder, attributes, collectionDictionary), attributes, "  ");
+            foreach (var item in panel.CreateTierTwoListItems(builder, attributes, collectionDictionary))
             {
                 Console.WriteLine($"Tier 2 {item.Label} ({item.Key}):");
                 PrintEntries(item.CreateViewModelAttributes(), attributes, "  ");
@@ -66,7 +67,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Acp.Example
             {
                 Console.WriteLine("Carrier results:");
                 PrintResults(results, session, attributes);
-                foreach (var collection in Measurement.CreateResultsCollections())
+                foreach (var collection in collections)
                 {
                     collection.CountAttribute.UpdateFromAnalyzer(session.GetValue(collection.CountAttribute.SelectorString, collection.CountAttribute.Identifier));
                     for (int index = 0; index < (long)collection.CountAttribute.Value; index++)
@@ -81,7 +82,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Acp.Example
                 Console.WriteLine("Results: the measurement is disabled.");
             }
 
-            foreach (var trace in Measurement.CreateMeasurementTraces(modeAttributes.Concat(settings), Measurement.CreateResultsCollections(), null))
+            foreach (var trace in Measurement.CreateMeasurementTraces(modeAttributes.Concat(settings), collections, null))
             {
                 Console.WriteLine($"Trace {trace.Label} ({trace.Tag}):");
                 if (!trace.IsAvailable)
