@@ -22,15 +22,12 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Acp.Internal
         {
             List<IDriverAttribute> attributes = new List<IDriverAttribute>();
 
-            // The measurement enabled attribute and "All Traces Enabled" both pass the identifier
-            // 7344161. Anything that looks attributes up by that number alone will see two entries
-            // and cannot rely on getting either one.
             attributes.Add(
                 AttributeFactory.CreateMeasurementEnabledAttribute(
                     AttributeAccess.ReadWrite,
                     UpdateBehavior.OnCommit,
                     Measurement.MeasurementEnabledAttributeIdentifier,
-                    7344161,
+                    Measurement.MeasurementEnabledAttributeIdentifier,
                     new Dictionary<string, int> { { "TDSCDMASignal", 0 } },
                     true,
                     false,

@@ -31,7 +31,6 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Acp.Internal
             new AttributeTag[] { AttributeTag.AcpChannelBandwidth },
             new AttributeTag[] { AttributeTag.AcpNeighborCarrierSpacing },
             new AttributeTag[] { AttributeTag.AcpSpectrumFrequencySpan },
-            new AttributeTag[] { AttributeTag.SweepTime },
             new AttributeTag[] { AttributeTag.ReferenceLevel },
         };
 
@@ -111,8 +110,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Acp.Internal
         public IEnumerable<IViewModelAttribute> CreateTier1ViewModelAttributes(ITierOneSettingsPanelBuilder tierOneSettingsPanelBuilder, Dictionary<string, IDriverAttribute> attributeDictionary, Dictionary<string, IRepeatedAttributesCollection> attributeCollectionDictionary)
         {
             var columnViewModelAttributes = new List<IViewModelAttribute>();
-            // The composite sweep time control is added ahead of the plain tier-1 rows. Sweep time
-            // is also in Tier1Tags, so it appears there again.
+            // The composite sweep time control is added ahead of the plain tier-1 rows.
             columnViewModelAttributes.AddRange(tierOneSettingsPanelBuilder.CreateAutoCompositeViewModelAttributes(attributeDictionary, SweepTimeTagsWithAutoSwitch));
             // Tags become strings because the builder looks up attributeDictionary by tag name.
             columnViewModelAttributes.AddRange(tierOneSettingsPanelBuilder.CreateViewModelAttributesFromTags(Tier1Tags.Select(row => row.Select(column => column.ToString())), attributeDictionary));

@@ -11,9 +11,12 @@ namespace NationalInstruments.InstrumentFramework.RFmx.RFSigAn
     /// </summary>
     public static class AttributeFactory
     {
-        /// <summary>The measurement enabled attribute, a boolean under the measurement's identifier.</summary>
+        /// <summary>
+        /// The measurement enabled attribute, a boolean under its own identifier; the measurement's
+        /// identifier is taken and left.
+        /// </summary>
         public static IDriverAttribute CreateMeasurementEnabledAttribute(AttributeAccess access,
-            UpdateBehavior updateBehavior, int identifier, int tracesEnabledIdentifier, Dictionary<string, int> selector,
+            UpdateBehavior updateBehavior, int measurementIdentifier, int identifier, Dictionary<string, int> selector,
             bool forAcquisition, bool visible, string displayName, string tag, string folder,
             IAttributeStateChecker stateChecker, bool defaultValue)
         {

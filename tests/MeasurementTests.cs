@@ -43,6 +43,15 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Acp.Tests
 
             this[AttributeTag.NumberOfOffsets].Value = -3L;
             Assert.Equal(0L, this[AttributeTag.NumberOfOffsets].Value);
+
+            var enabled = this[AttributeTag.MeasurementEnabled];
+            enabled.Value = false;
+            var session = new AnalyzerSession();
+            foreach (var setting in settings.Where(setting => setting.Access == AttributeAccess.ReadWrite))
+            {
+                session.SetValue(setting.SelectorString, setting.Identifier, Convert.ToDouble(setting.Value));
+            }
+            Assert.Equal(0d, session.GetValue(enabled.SelectorString, enabled.Identifier));
         }
 
         [Fact]
@@ -145,7 +154,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Acp.Tests
             var builder = new SettingsPanelBuilder();
             var panel = Measurement.CreateSettingsPanel();
             var tier1 = panel.CreateTier1ViewModelAttributes(builder, host, null).ToList();
-            Assert.Equal(new[] { "Sweep Time", "ACP", "Sweep Time", "Reference Level" }, tier1.Select(entry => entry.Label));
+            Assert.Equal(new[] { "Sweep Time", "ACP", "Reference Level" }, tier1.Select(entry => entry.Label));
             Assert.Equal(new[] { "SweepTime", "SweepTimeAuto" }, tier1[0].Attributes.Select(attribute => attribute.Tag));
 
             var item = Assert.Single(panel.CreateTierTwoListItems(builder, host, null));
