@@ -32,7 +32,7 @@ namespace NationalInstruments.InstrumentFramework.RFmx.Tdscdma.Acp.Internal
         /// Shared by both trace attributes, so the spectrum and the absolute powers are fetched for
         /// the same signal and result.
         /// </summary>
-        private static readonly Dictionary<string, int> SelectorString = new Dictionary<string, int>() { { "TDSCDMASignal", 0 }, { "TDSCDMAResult", 0 } };
+        private static readonly Dictionary<string, int> SelectorString = new Dictionary<string, int>() { { SignalSpecifier, 0 }, { ResultSpecifier, 0 } };
 
         /// <summary>
         /// Returns the measurement traces of this measurement
